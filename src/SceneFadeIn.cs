@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Both methods are empty, so attaching this component has no effect.
+/// </summary>
+public class SceneFadeIn : MonoBehaviour {
+	void Start () {
+	
+	}
+	
+	void Update () {
+		
+	}
+}
