@@ -1,0 +1,184 @@
+// A plain stand-in for the Unity engine, written from the game's calls: the built-in components,
+// physics and navigation.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine {
+	/// <summary>Records its triggers and bools so that a host can read them back.</summary>
+	public class Animator : Behaviour {
+		static List<string> names = new List<string>();
+		public List<string> triggers = new List<string>();
+		public Dictionary<string, bool> bools = new Dictionary<string, bool>();
+
+		public static int StringToHash(string name) {
+			if(!names.Contains(name)) {
+				names.Add(name);
+			}
+			return names.IndexOf(name) + 1;
+		}
+
+		public void SetTrigger(string name) {
+			triggers.Add(name);
+			Console.WriteLine(gameObject.name + ": trigger " + name);
+		}
+
+		public void SetTrigger(int id) { SetTrigger(names[id - 1]); }
+
+		public void SetBool(int id, bool value) { bools[names[id - 1]] = value; }
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
+	}
+
+	public struct AnimatorStateInfo {
+	}
+
+	public class AudioClip : Object {
+		public AudioClip(string name, float length) {
+			this.name = name;
+			this.length = length;
+		}
+
+		public float length { get; private set; }
+	}
+
+	public class AudioSource : Behaviour {
+		public AudioClip clip;
+
+		public void Play() { Console.WriteLine(gameObject.name + ": plays " + (clip ? clip.name : "nothing")); }
+	}
+
+	/// <summary>Counts what it emitted.</summary>
+	public class ParticleSystem : Component {
+		public int emitted;
+
+		public void Emit(int count) { emitted += count; }
+	}
+
+	public class Camera : Behaviour {
+		public float fieldOfView = 60;
+
+		/// <summary>The enabled camera tagged MainCamera.</summary>
+		public static Camera main {
+			get { return Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera"); }
+		}
+
+		public Ray ScreenPointToRay(Vector3 position) { return new Ray(transform.position, transform.forward); }
+	}
+
+	public class Light : Behaviour {
+	}
+
+	public class GUITexture : Behaviour {
+		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+	}
+
+	public class GUIText : Behaviour {
+		public string text;
+	}
+
+	public static class GUIUtility {
+		public static int hotControl;
+	}
+
+	public class NavMeshAgent : Behaviour {
+		public float speed = 3.5f;
+		public Vector3 destination;
+
+		public bool SetDestination(Vector3 target) {
+			destination = target;
+			return true;
+		}
+
+		public void Stop() {
+		}
+	}
+
+	public enum ForceMode2D { Force, Impulse }
+
+	public class Rigidbody2D : Component {
+		public float gravityScale = 1;
+		public Vector2 velocity;
+
+		public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) {
+		}
+	}
+
+	public class Collider : Behaviour {
+	}
+
+	public class CapsuleCollider : Collider {
+		public float radius = 0.5f;
+	}
+
+	public class CharacterController : Collider {
+		public Vector3 center;
+		public float height = 2, radius = 0.5f;
+
+		public bool isGrounded { get; private set; }
+
+		public void Move(Vector3 motion) {
+		}
+	}
+
+	public class Collider2D : Behaviour {
+	}
+
+	/// <summary>What a host hands to OnCollisionEnter2D: the other collider.</summary>
+	public class Collision2D {
+		public Collision2D(Collider2D collider) { this.collider = collider; }
+
+		public Collider2D collider { get; private set; }
+		public GameObject gameObject { get { return collider.gameObject; } }
+	}
+
+	public struct LayerMask {
+		public int value;
+	}
+
+	public struct RaycastHit {
+		public Vector3 point, normal;
+		public Transform transform;
+	}
+
+	public struct Ray {
+		public Ray(Vector3 origin, Vector3 direction) {
+			this.origin = origin;
+			this.direction = direction.normalized;
+		}
+
+		public Vector3 origin { get; private set; }
+		public Vector3 direction { get; private set; }
+
+		public Vector3 GetPoint(float distance) { return origin + direction * distance; }
+	}
+
+	public struct Plane {
+		Vector3 normal, point;
+
+		public Plane(Vector3 inNormal, Vector3 inPoint) {
+			normal = inNormal.normalized;
+			point = inPoint;
+		}
+
+		public bool Raycast(Ray ray, out float enter) {
+			enter = 0;
+			return false;
+		}
+	}
+
+	public static class Physics {
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) {
+			return Raycast(origin, direction, out hitInfo, float.PositiveInfinity);
+		}
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo) {
+			return Raycast(ray.origin, ray.direction, out hitInfo, float.PositiveInfinity);
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) {
+			hitInfo = new RaycastHit();
+			return false;
+		}
+	}
+}
