@@ -99,7 +99,7 @@ namespace UnityEngine {
 			for(Type t = type; t != null; t = t.BaseType) {
 				foreach(FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField));
-					if(serialized && f.GetValue(c) == null && f.FieldType.IsSerializable && f.FieldType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null) {
+					if(serialized && f.GetValue(c) == null && f.FieldType.IsDefined(typeof(SerializableAttribute), false) && f.FieldType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null) {
 						f.SetValue(c, Activator.CreateInstance(f.FieldType, true));
 					}
 				}
