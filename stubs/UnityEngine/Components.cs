@@ -63,7 +63,12 @@ namespace UnityEngine {
 			get { return Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera"); }
 		}
 
-		public Ray ScreenPointToRay(Vector3 position) { return new Ray(transform.position, transform.forward); }
+		/// <summary>A perspective camera's ray through a point of the Screen.width by Screen.height screen.</summary>
+		public Ray ScreenPointToRay(Vector3 position) {
+			float tan = (float)Math.Tan(fieldOfView * Math.PI / 360);
+			float x = (2 * position.x / Screen.width - 1) * tan * Screen.width / Screen.height;
+			return new Ray(transform.position, transform.rotation * new Vector3(x, (2 * position.y / Screen.height - 1) * tan, 1));
+		}
 	}
 
 	public class Light : Behaviour {
@@ -81,34 +86,54 @@ namespace UnityEngine {
 		public static int hotControl;
 	}
 
+	/// <summary>Goes straight to its destination at speed, until it is there or stopped.</summary>
 	public class NavMeshAgent : Behaviour {
+		bool going;
 		public float speed = 3.5f;
 		public Vector3 destination;
 
 		public bool SetDestination(Vector3 target) {
 			destination = target;
+			going = true;
 			return true;
 		}
 
-		public void Stop() {
+		public void Stop() { going = false; }
+
+		internal override void Step() {
+			if(going) {
+				transform.position = Vector3.MoveTowards(transform.position, destination, speed * Time.deltaTime);
+				going = transform.position != destination;
+			}
 		}
 	}
 
 	public enum ForceMode2D { Force, Impulse }
 
+	/// <summary>A body of mass 1 under gravity (9.81 down times gravityScale); its velocity moves its transform.</summary>
 	public class Rigidbody2D : Component {
 		public float gravityScale = 1;
 		public Vector2 velocity;
 
 		public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) {
+			velocity += mode == ForceMode2D.Impulse ? force : force * Time.deltaTime;
+		}
+
+		internal override void Step() {
+			velocity += new Vector2(0, -9.81f * gravityScale * Time.deltaTime);
+			transform.position += (Vector3)(velocity * Time.deltaTime);
 		}
 	}
 
+	/// <summary>A raycast sees each collider as a sphere around its transform's position.</summary>
 	public class Collider : Behaviour {
+		internal virtual float size { get { return 0.5f; } }
 	}
 
 	public class CapsuleCollider : Collider {
 		public float radius = 0.5f;
+
+		internal override float size { get { return radius; } }
 	}
 
 	public class CharacterController : Collider {
@@ -117,7 +142,14 @@ namespace UnityEngine {
 
 		public bool isGrounded { get; private set; }
 
+		internal override float size { get { return radius; } }
+
+		/// <summary>The ground is the plane y = 0: a move never ends below it.</summary>
 		public void Move(Vector3 motion) {
+			Vector3 p = transform.position + motion;
+			isGrounded = p.y <= 0;
+			p.y = Math.Max(p.y, 0);
+			transform.position = p;
 		}
 	}
 
@@ -162,8 +194,9 @@ namespace UnityEngine {
 		}
 
 		public bool Raycast(Ray ray, out float enter) {
-			enter = 0;
-			return false;
+			float along = Vector3.Dot(ray.direction, normal);
+			enter = along == 0 ? 0 : Vector3.Dot(point - ray.origin, normal) / along;
+			return enter > 0;
 		}
 	}
 
@@ -176,9 +209,23 @@ namespace UnityEngine {
 			return Raycast(ray.origin, ray.direction, out hitInfo, float.PositiveInfinity);
 		}
 
+		/// <summary>The nearest hit among the enabled colliders of active objects; a collider that
+		/// holds the origin is not hit.</summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) {
 			hitInfo = new RaycastHit();
-			return false;
+			Vector3 d = direction.normalized;
+			foreach(Collider c in Object.FindObjectsOfType(typeof(Collider)).Cast<Collider>().Where(c => c.enabled)) {
+				Vector3 center = c.transform.position, o = origin - center;
+				float b = Vector3.Dot(o, d), outside = o.sqrMagnitude - c.size * c.size;
+				float t = -b - (float)Math.Sqrt(b * b - outside);
+				if(outside > 0 && t >= 0 && t <= maxDistance) {
+					maxDistance = t;
+					hitInfo.point = origin + d * t;
+					hitInfo.normal = (hitInfo.point - center).normalized;
+					hitInfo.transform = c.transform;
+				}
+			}
+			return hitInfo.transform != null;
 		}
 	}
 }
