@@ -5,7 +5,8 @@ using Xunit;
 public class ManagerTests : Run {
 	[Fact]
 	public void InstanceFindsTheManagerAndASecondCopyDestroysItself() {
-		Scene2DController manager = Host.Spawn<Scene2DController>("Scene", m => Host.Set(m, "_loadingProtected", true));
+		HelicopterScene(true);
+		Scene2DController manager = (Scene2DController)Object.FindObjectOfType(typeof(Scene2DController));
 		Assert.Same(manager, MonoManager<Scene2DController>.Instance);
 
 		Scene2DController copy = Host.Spawn<Scene2DController>("Copy");

@@ -107,5 +107,23 @@ public abstract class Run {
 		});
 	}
 
+	/// <summary>The 2D level: the helicopter on its pad, its lock camera and the scene's manager.</summary>
+	protected static Helicopter HelicopterScene(bool loadingProtected = false) {
+		Helicopter helicopter = Host.Spawn<Helicopter>("Helicopter", h => {
+			GameObject body = Place("Body", Vector3.zero, h.transform);
+			body.AddComponent<Collider2D>();
+			Host.Set(h, "_colliderObj", body);
+			Host.Set(h, "_flySound", h.gameObject.AddComponent<AudioSource>());
+			Host.Set(h, "_killerLayer", new LayerMask { value = 1 << 8 });
+			Host.Set(h, "_successLayer", new LayerMask { value = 1 << 9 });
+			Host.Set(h, "_lockCameraSetup._lockCamera", Host.Spawn<Camera>("Lock Camera"));
+		});
+		Host.Spawn<Scene2DController>("Scene", s => {
+			Host.Set(s, "_helicopter", helicopter);
+			Host.Set(s, "_loadingProtected", loadingProtected);
+		});
+		return helicopter;
+	}
+
 	protected static string Triggers(Component c) { return string.Join(" ", c.GetComponent<Animator>().triggers); }
 }

@@ -161,7 +161,17 @@ namespace UnityEngine {
 		public Collision2D(Collider2D collider) { this.collider = collider; }
 
 		public Collider2D collider { get; private set; }
-		public GameObject gameObject { get { return collider.gameObject; } }
+
+		/// <summary>The object of the collider's body, else of the collider, as the engine gives it.</summary>
+		public GameObject gameObject {
+			get {
+				Transform t = collider.transform;
+				while(t.parent != null && !t.GetComponent<Rigidbody2D>()) {
+					t = t.parent;
+				}
+				return t.GetComponent<Rigidbody2D>() ? t.gameObject : collider.gameObject;
+			}
+		}
 	}
 
 	public struct LayerMask {
