@@ -1,9 +1,19 @@
+using System.IO;
 using System.Linq;
 using GGJ;
 using UnityEngine;
 using Xunit;
 
 public class MenuTests : Run {
+	[Fact]
+	public void StartRunsTheMenuOnTypedKeysUntilLevelOneLoads() {
+		System.Console.SetIn(new StringReader("Space\nReturn\n"));
+		string output = Output(Program.Main);
+		Assert.Contains("K2: trigger trigMasayaVur", output);
+		Assert.Contains("MainMenuManager: plays _guvenlikProblemDegil", output);
+		Assert.EndsWith("Level 1 loaded\n1\n", output.Replace("\r", ""));
+	}
+
 	[Fact]
 	public void IntroShowsOnTheFirstVisitAndSpaceClearsItAndTheBlur() {
 		MenuScene.Build();
