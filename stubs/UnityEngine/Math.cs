@@ -104,7 +104,7 @@ namespace UnityEngine {
 
 		static float Degrees(double radians) {
 			double d = radians * 180 / Math.PI % 360;
-			return (float)(d < 0 ? d + 360 : d);
+			return (float)(d < 0 ? d + 360 : d + 0);
 		}
 
 		internal Quaternion Inverse() { return new Quaternion(-x, -y, -z, w); }
