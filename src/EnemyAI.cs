@@ -227,6 +227,7 @@ public class EnemyAI : MonoBehaviour {
 					}
 				else{
 					rand = Random.Range(0, covers.Length);
+					cvrSc = covers[rand].GetComponent<CoverScript>();
 					coverToGo = covers[rand].transform;
 					cvrSc.occupied = true;
 					changingCover = true;

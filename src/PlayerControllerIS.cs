@@ -379,7 +379,7 @@ public class PlayerControllerIS : MonoBehaviour {
 			// jump.
 			if(jumpCheck){
 				jumpCheck = false;
-				camAnimator.SetTrigger(jumpHash);
+				if(camAnimator) camAnimator.SetTrigger(jumpHash);
 				
 			}
 			// Input is recorded while grounded, so movement in the air starts from the take-off

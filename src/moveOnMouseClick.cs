@@ -71,7 +71,7 @@ public class moveOnMouseClick : MonoBehaviour {
 			//declare and create a local floor based plane.
 			Plane Empty_Plane = new Plane(Vector3.up, myTransform.position);
 			//declare and create a ray to the point where the mouse (or mobile press) occurred
-			Ray mRay = Camera.main.ScreenPointToRay(Input.mousePosition);
+			Ray mRay = currentCam.ScreenPointToRay(Input.mousePosition);
 			//declare a variable to hold the distance to the point at which the Ray hit the floor plane
 			var rayDistance = 0.0f;
 			//if our mouse/press Ray intersects our imaginary floor plane,

@@ -73,6 +73,10 @@ public class LevelTests : Run {
 		Transform camera = cinematic.transform;
 		Host.Run(1);
 		Assert.True(Vector3.Angle(camera.forward, cinematic.target.position - camera.position) < 1);
+		cinematic.smooth = false;
+		Host.Frame();
+		Assert.True(Vector3.Angle(camera.forward, cinematic.target.position - camera.position) < 1);
+		cinematic.smooth = true;
 
 		cinematic.SwitchCamera("Second");
 		Host.Run(3);

@@ -28,6 +28,9 @@ public class PlayerTests : Run {
 		Host.Run(1);
 		Assert.Equal(0, player.transform.position.y);
 		Assert.Equal("jumped", Triggers(player.cameraHolder));
+		player.camAnimator = null;
+		Host.Press(KeyCode.Space);
+		Assert.Equal("", Output(() => Host.Run(1)));
 
 		CharacterController capsule = player.GetComponent<CharacterController>();
 		Host.Press(KeyCode.C);
@@ -76,6 +79,11 @@ public class PlayerTests : Run {
 			w.transform.position = new Vector3(0, 0, 3);
 			w.currentCam = player.currentCamera;
 		});
+		Camera own = Host.Spawn<Camera>("Walker Camera", c => {
+			c.transform.position = new Vector3(0, 10, -4);
+			c.transform.rotation = Quaternion.Euler(90, 0, 0);
+		});
+		moveOnMouseClick ownWalker = Host.Spawn<moveOnMouseClick>("Own Walker", w => w.currentCam = own);
 		Host.mousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
 		Host.mouse.Add(0);
 		Host.Run(0.2f);
@@ -85,6 +93,7 @@ public class PlayerTests : Run {
 		Assert.Equal(270, player.transform.eulerAngles.y, 1);
 		Assert.InRange(walker.transform.position.magnitude, 0.4f, 0.5f);
 		Assert.Equal(180, walker.transform.eulerAngles.y, 1);
+		Assert.InRange(Vector3.Distance(ownWalker.transform.position, new Vector3(0, 0, -4)), 0.4f, 0.5f);
 	}
 
 	[Fact]

@@ -21,15 +21,17 @@ public abstract class Run {
 		}
 	}
 
-	/// <summary>What the game writes to the console while the action runs.</summary>
+	/// <summary>What the game writes to the console, errors included, while the action runs.</summary>
 	protected static string Output(Action action) {
-		TextWriter console = Console.Out;
+		TextWriter console = Console.Out, errors = Console.Error;
 		StringWriter output = new StringWriter();
 		Console.SetOut(output);
+		Console.SetError(output);
 		try {
 			action();
 		} finally {
 			Console.SetOut(console);
+			Console.SetError(errors);
 		}
 		return output.ToString();
 	}

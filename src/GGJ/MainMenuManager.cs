@@ -28,8 +28,9 @@ namespace GGJ
 
         int _lastSceneIndex = -1;
 
-        private void Awake()
+        protected override void Awake()
         {
+            base.Awake();
             if (!_hasInitialized)
             {
                 PlayerPrefs.SetInt("lastLoadedScene", 0);

@@ -26,7 +26,7 @@ namespace GGJ {
 		//------------------------------
 		//      Awake
 		//------------------------------
-		private void Awake() {
+		protected virtual void Awake() {
 			// A scene object that finds more than one T destroys itself at once, which keeps the
 			// first copy; if this copy had been set as _instance, clearing it lets the getter find
 			// the survivor again.
