@@ -42,23 +42,23 @@ public class CameraDetection : MonoBehaviour {
 		else
 			canBeDetected = false;
 		
-		Vector3 toEnemy = player.position - transform.position;
+		Vector3 toPlayer = player.position - transform.position;
 		Vector3 frw = transform.forward;
-		float angle = Vector3.Angle(toEnemy, frw);
+		float angle = Vector3.Angle(toPlayer, frw);
 		
 		//for offset
 		
-		Vector3 tempOffset = new Vector3(transform.position.x + offset, transform.position.y, transform.position.z);
-		Vector3 tempOffset2 = new Vector3(transform.position.x - offset, transform.position.y, transform.position.z);
-		Vector3 tempOffset3 = new Vector3(transform.position.x , transform.position.y + offset, transform.position.z);
-		Vector3 tempOffset4 = new Vector3(transform.position.x , transform.position.y - offset, transform.position.z);
+		Vector3 rightOrigin = new Vector3(transform.position.x + offset, transform.position.y, transform.position.z);
+		Vector3 leftOrigin = new Vector3(transform.position.x - offset, transform.position.y, transform.position.z);
+		Vector3 upperOrigin = new Vector3(transform.position.x , transform.position.y + offset, transform.position.z);
+		Vector3 lowerOrigin = new Vector3(transform.position.x , transform.position.y - offset, transform.position.z);
 		
-		RaycastHit castRay;
+		RaycastHit hit;
 		
 		// Four parallel rays run along forward from points shifted by offset, up to 1000 units.
 		// Each cast overwrites rayDetected, so the last ray decides the result.
-		if(Physics.Raycast(tempOffset, transform.forward, out castRay, 1000)){
-			if(castRay.transform.tag == "Player")
+		if(Physics.Raycast(rightOrigin, transform.forward, out hit, 1000)){
+			if(hit.transform.tag == "Player")
 				rayDetected = true;
 			else
 				rayDetected = false;
@@ -67,8 +67,8 @@ public class CameraDetection : MonoBehaviour {
 		else
 			rayDetected = false;
 		
-		if(Physics.Raycast(tempOffset2, transform.forward, out castRay, 1000)){
-			if(castRay.transform.tag == "Player")
+		if(Physics.Raycast(leftOrigin, transform.forward, out hit, 1000)){
+			if(hit.transform.tag == "Player")
 				rayDetected = true;
 			else
 				rayDetected = false;
@@ -77,8 +77,8 @@ public class CameraDetection : MonoBehaviour {
 		else
 			rayDetected = false;
 		
-		if(Physics.Raycast(tempOffset3, transform.forward, out castRay, 1000)){
-			if(castRay.transform.tag == "Player")
+		if(Physics.Raycast(upperOrigin, transform.forward, out hit, 1000)){
+			if(hit.transform.tag == "Player")
 				rayDetected = true;
 			else
 				rayDetected = false;
@@ -87,8 +87,8 @@ public class CameraDetection : MonoBehaviour {
 		else
 			rayDetected = false;
 		
-		if(Physics.Raycast(tempOffset4, transform.forward, out castRay, 1000)){
-			if(castRay.transform.tag == "Player")
+		if(Physics.Raycast(lowerOrigin, transform.forward, out hit, 1000)){
+			if(hit.transform.tag == "Player")
 				rayDetected = true;
 			else
 				rayDetected = false;
@@ -99,19 +99,19 @@ public class CameraDetection : MonoBehaviour {
 		
 		print(rayDetected);
 		
-		Debug.DrawRay(tempOffset, transform.forward, Color.yellow);
-		Debug.DrawRay(tempOffset2, transform.forward, Color.yellow);
-		Debug.DrawRay(tempOffset3, transform.forward, Color.yellow);
-		Debug.DrawRay(tempOffset4, transform.forward, Color.yellow);
+		Debug.DrawRay(rightOrigin, transform.forward, Color.yellow);
+		Debug.DrawRay(leftOrigin, transform.forward, Color.yellow);
+		Debug.DrawRay(upperOrigin, transform.forward, Color.yellow);
+		Debug.DrawRay(lowerOrigin, transform.forward, Color.yellow);
 		
 		// When different is false, a ray toward raycastDetectable sets the result. If that ray
 		// hits nothing, the value from the offset rays stays.
 		if(!different){
 		//ray
-		Vector3 dry = raycastDetectable.position - transform.position;
-		Ray ray = new Ray(transform.position, dry);
-		if(Physics.Raycast(transform.position, dry, out castRay)){
-			if(castRay.transform.tag == "Player")
+		Vector3 toDetectable = raycastDetectable.position - transform.position;
+		Ray ray = new Ray(transform.position, toDetectable);
+		if(Physics.Raycast(transform.position, toDetectable, out hit)){
+			if(hit.transform.tag == "Player")
 				rayDetected = true;
 			else
 				rayDetected = false;
@@ -121,7 +121,7 @@ public class CameraDetection : MonoBehaviour {
 		
 		print(rayDetected);
 		
-		Debug.DrawRay(transform.position, dry, Color.red);
+		Debug.DrawRay(transform.position, toDetectable, Color.red);
 		}
 		
 		

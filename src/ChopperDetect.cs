@@ -6,8 +6,8 @@ public class ChopperDetect : MonoBehaviour {
  /// </summary>
  void OnCollisionEnter2D(Collision2D col)
  {
-	 Helicopter C = col.gameObject.GetComponent<Helicopter>() as Helicopter;
-	 if(C != null)
+	 Helicopter helicopter = col.gameObject.GetComponent<Helicopter>() as Helicopter;
+	 if(helicopter != null)
 	 Application.LoadLevel(0);
  }
 }

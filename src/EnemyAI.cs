@@ -87,9 +87,9 @@ public class EnemyAI : MonoBehaviour {
 		
 		//detect
 		
-		Vector3 toEnemy = player.position - thisTransform.position;
+		Vector3 toPlayer = player.position - thisTransform.position;
 		Vector3 frw = thisTransform.forward;
-		float angle = Vector3.Angle(toEnemy, frw);
+		float angle = Vector3.Angle(toPlayer, frw);
 		
 		// Detection uses only distance and the angle from forward; there is no line-of-sight test.
 		if(dist < detectDistance && angle<detectAngle){
@@ -110,9 +110,9 @@ public class EnemyAI : MonoBehaviour {
 			}
 		
 		if(canRotate){
-			Vector3 rotate = (player.position - thisTransform.position).normalized;
-			Quaternion rotatee = Quaternion.LookRotation(rotate); 
-			thisTransform.rotation = Quaternion.Slerp(thisTransform.rotation, rotatee, Time.deltaTime * 5);
+			Vector3 lookDirection = (player.position - thisTransform.position).normalized;
+			Quaternion lookRotation = Quaternion.LookRotation(lookDirection); 
+			thisTransform.rotation = Quaternion.Slerp(thisTransform.rotation, lookRotation, Time.deltaTime * 5);
 			}	
 		
 		
@@ -190,10 +190,10 @@ public class EnemyAI : MonoBehaviour {
 				else{
 					Quaternion rotation = Quaternion.FromToRotation(Vector3.up, hit.normal);
 					Vector3 hitPoint = hit.point;
-					GameObject particless = Instantiate(hitParticle, hitPoint, rotation) as GameObject;
+					GameObject hitEffect = Instantiate(hitParticle, hitPoint, rotation) as GameObject;
 					// Parenting keeps the impact effect attached to the object it hit if that
 					// object moves.
-					particless.transform.parent = hit.transform;
+					hitEffect.transform.parent = hit.transform;
 				
 					}
 				
@@ -218,18 +218,18 @@ public class EnemyAI : MonoBehaviour {
 			
 		 // covers must have at least one entry, or indexing throws.
 		 rand = Random.Range(0, covers.Length);
-		 CoverScript cvrSc = covers[rand].GetComponent<CoverScript>();
-				if(!cvrSc.occupied){
+		 CoverScript coverScript = covers[rand].GetComponent<CoverScript>();
+				if(!coverScript.occupied){
 					coverToGo = covers[rand].transform;
 					changingCover = true;
-					cvrSc.occupied = true;
+					coverScript.occupied = true;
 		
 					}
 				else{
 					rand = Random.Range(0, covers.Length);
-					cvrSc = covers[rand].GetComponent<CoverScript>();
+					coverScript = covers[rand].GetComponent<CoverScript>();
 					coverToGo = covers[rand].transform;
-					cvrSc.occupied = true;
+					coverScript.occupied = true;
 					changingCover = true;
 					}
 		}

@@ -12,11 +12,11 @@ public class EnemyCounterKurtlar : MonoBehaviour {
 	void Update(){
 		// A coroutine starts each frame at four kills; canGo lets the audio play once.
 		if(enemyCount == 4){
-			StartCoroutine(yey());
+			StartCoroutine(WaitAndGo());
 		}
 	}
 	
-	IEnumerator yey(){
+	IEnumerator WaitAndGo(){
 		yield return new WaitForSeconds(2);
 		Go();
 	}

@@ -26,7 +26,7 @@ public class Helicopter : MonoBehaviour {
 	private float _initialTime;
 	private float _remainedEnergy;
 	private bool _isFlying;
-	private float _gravitySceleBuffer;
+	private float _gravityScaleBuffer;
 	
 	// get;set;
 	public float remainedEnergyRatio
@@ -54,7 +54,7 @@ public class Helicopter : MonoBehaviour {
 		
 		// Save gravity before zeroing it, or TakeOffIsDone would restore 0. The body floats with
 		// no gravity during the take-off animation.
-		_gravitySceleBuffer = rigidbody2D.gravityScale;
+		_gravityScaleBuffer = rigidbody2D.gravityScale;
 		rigidbody2D.gravityScale = 0;
 		_initialTime = Time.time;
 		
@@ -144,7 +144,7 @@ public class Helicopter : MonoBehaviour {
 	{
 		_isFlying = true;
 		
-		rigidbody2D.gravityScale = _gravitySceleBuffer;
+		rigidbody2D.gravityScale = _gravityScaleBuffer;
 		_colliderObj.collider2D.enabled = true;
 	}
 	// Update is called once per frame

@@ -418,17 +418,17 @@ public class PlayerControllerIS : MonoBehaviour {
 				RaycastHit hit;							
 				if(Physics.Raycast(currentCamera.ScreenPointToRay(Input.mousePosition),out hit)){
 					if(hit.transform!=null){
-						Vector3 qwe = hit.point-transform.position;
-						qwe.y=0;
+						Vector3 toHitPoint = hit.point-transform.position;
+						toHitPoint.y=0;
 						// Clicks less than 0.5 units away on the ground plane are ignored.
-						if(qwe.magnitude>.5f){						
+						if(toHitPoint.magnitude>.5f){						
 							modelAnims.SetTrigger(started);
 							canSetStillWalking=true;
 							lastAnimStateInfo=modelAnims.GetCurrentAnimatorStateInfo(0);
 							hitPoint = hit.point;
 							hitPoint = new Vector3 (hitPoint.x, transform.position.y, hitPoint.z);
 							canMoveToMouse = true;
-							moveVector = (qwe).normalized * lerpingSpeed;
+							moveVector = (toHitPoint).normalized * lerpingSpeed;
 						}
 					}
 				}

@@ -45,7 +45,7 @@ public class SpotlightTrigger : MonoBehaviour {
 	IEnumerator Wait(){
 		yield return new WaitForSeconds(waitTime);
 		if(triggeredPlayer){
-			Loose();	
+			Lose();	
 		}
 	}
 	
@@ -53,14 +53,14 @@ public class SpotlightTrigger : MonoBehaviour {
 	/// The parent Animator is switched off so it cannot override LookAt. The level reloads after 2
 	/// seconds.
 	/// </summary>
-	void Loose(){
+	void Lose(){
 		parentAnimator.enabled =false;
 		canLookAt = true;
 		light2.active = true;
-		StartCoroutine(newCo());
+		StartCoroutine(WaitAndReload());
 	}
 	
-	IEnumerator newCo(){
+	IEnumerator WaitAndReload(){
 		yield return new WaitForSeconds(2);
 		Application.LoadLevel(Application.loadedLevel);
 	}

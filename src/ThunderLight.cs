@@ -6,13 +6,13 @@ public class ThunderLight : MonoBehaviour {
 	public Light childLight;
 	
 	public void Thunder () {
-		StartCoroutine(wait());
+		StartCoroutine(Flash());
 	}
 	
 	/// <summary>
 	/// Flash pattern: on for 0.1 s, off for 0.15 s, on for 0.2 s, then off, for 0.45 s in all.
 	/// </summary>
-	IEnumerator wait(){
+	IEnumerator Flash(){
 		childLight.enabled = true;
 		yield return new WaitForSeconds(0.1f);
 		childLight.enabled = false;

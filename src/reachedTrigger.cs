@@ -23,12 +23,12 @@ public class reachedTrigger : MonoBehaviour
         {
 
             once = false;
-            StartCoroutine(asd());
+            StartCoroutine(PlayAndReturnToMenu());
         }
 
     }
 
-    IEnumerator asd()
+    IEnumerator PlayAndReturnToMenu()
     {
         audio.clip = abc;
         audio.Play();
