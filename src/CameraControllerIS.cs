@@ -47,8 +47,6 @@ public class CameraControllerIS : MonoBehaviour
         xRotation = Mathf.Clamp(xRotation, minClamp, maxClamp);
         yRotation = Mathf.Clamp(yRotation, -90f, 90f);
         
-        float playerRot = transform.eulerAngles.y;
-        float playerRot2 = player.eulerAngles.y;
         
         // These running totals set the final rotation. Only pitch is clamped to -90..90; yaw is
         // unbounded.

@@ -109,7 +109,6 @@ public class CameraDetection : MonoBehaviour {
 		if(!different){
 		//ray
 		Vector3 toDetectable = raycastDetectable.position - transform.position;
-		Ray ray = new Ray(transform.position, toDetectable);
 		if(Physics.Raycast(transform.position, toDetectable, out hit)){
 			if(hit.transform.tag == "Player")
 				rayDetected = true;

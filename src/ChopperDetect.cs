@@ -6,7 +6,7 @@ public class ChopperDetect : MonoBehaviour {
  /// </summary>
  void OnCollisionEnter2D(Collision2D col)
  {
-	 Helicopter helicopter = col.gameObject.GetComponent<Helicopter>() as Helicopter;
+	 Helicopter helicopter = col.gameObject.GetComponent<Helicopter>();
 	 if(helicopter != null)
 	 Application.LoadLevel(0);
  }

@@ -240,7 +240,7 @@ public class PlayerControllerIS : MonoBehaviour {
 	private void CheckStatus() {
 		// Any change of position counts as moving, whether it comes from input, falling or the
 		// mouse-driven path.
-		isMoving = lastPosition == thisTransform.position ? false : true;
+		isMoving = lastPosition != thisTransform.position;
 		lastPosition = thisTransform.position;
 		
 		// Stamina refills only while standing still or walking. It can pass maximumStamina by up
@@ -428,7 +428,7 @@ public class PlayerControllerIS : MonoBehaviour {
 							hitPoint = hit.point;
 							hitPoint = new Vector3 (hitPoint.x, transform.position.y, hitPoint.z);
 							canMoveToMouse = true;
-							moveVector = (toHitPoint).normalized * lerpingSpeed;
+							moveVector = toHitPoint.normalized * lerpingSpeed;
 						}
 					}
 				}

@@ -179,7 +179,7 @@ public class SmoothLookAt : MonoBehaviour  {
 		audio.Play();
 		
 		lightToActivate.gameObject.SetActive(true);
-		GameObject instance = Instantiate(thePrefab, transform.position, transform.rotation) as GameObject;
+		Instantiate(thePrefab, transform.position, transform.rotation);
 		
 		yield return new WaitForSeconds(2);
 		
@@ -204,7 +204,7 @@ public class SmoothLookAt : MonoBehaviour  {
 			else
 			{
 				// Just lookat
-				_myTransform.rotation = Quaternion.FromToRotation(Vector3.forward, (new Vector3(target.position.x, target.position.y, target.position.z) - _myTransform.position).normalized);
+				_myTransform.rotation = Quaternion.FromToRotation(Vector3.forward, (target.position - _myTransform.position).normalized);
 				
 				float distance = Vector3.Distance(target.position, _myTransform.position);
 				
